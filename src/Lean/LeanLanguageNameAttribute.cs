@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Lean
+{
+	/// <summary>You can add this attribute to a string field and this string will be displayed as a ComboBox using all the languages in your project.</summary>
+	public class LeanLanguageNameAttribute : PropertyAttribute
+	{
+	}
+}
