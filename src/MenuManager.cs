@@ -8,6 +8,9 @@ public class MenuManager : MonoBehaviour {
 	public const int LEVELS_IN_ROW = 3;
 	public const int LEVELS_IN_COLUMN = 4;
 
+	public enum LevelPack {}
+	public enum GamePlayType {}
+
 	/// <summary>
 	/// Builds the menu state on scene entry: main menu visible with buttons already shown, level
 	/// menu hidden and not clickable.
