@@ -147,6 +147,8 @@ public static class Game
 		int cols = pm.l[pm.levelNum].map[0].Length;
 		for (int row = 0; row * cols < tiles.Length; row++)
 			s.AppendLine("  " + string.Join(" ", tiles.Skip(row * cols).Take(cols).Select(Tile)));
+		int lines = GameObject.Find("GameBoard").GetComponentsInChildren<Line>().Length;
+		if (lines > 0) s.AppendLine("guide lines " + lines);
 		var pointer = GameObject.Find("GameBoard/Pointer");
 		if (pointer != null)
 		{
