@@ -133,6 +133,12 @@ public static class Game
 			s.AppendLine("Dialog: " + GameObject.Find("Dialog/MessagePanel/Message").GetComponent<Text>().text + " "
 				+ string.Join(" ", rows.Select(r => "[" + r.name + ": " + r.GetComponentInChildren<Text>().text + "]")));
 		}
+		foreach (var game in Host.objects.Where(g => g.name == "BirdMessage" || g.name == "BallMessage"))
+		{
+			var player = game.GetComponentInChildren<Rigidbody2D>();
+			s.AppendLine(game.name + ": " + player.name.ToLower() + " at height " + (int)((RectTransform)player.transform).anchoredPosition.y
+				+ ", obstacles " + game.GetComponentsInChildren<Transform>().Count(t => t.name == "Obstacle") + " " + Buttons(game));
+		}
 		return s.ToString().TrimEnd();
 	}
 

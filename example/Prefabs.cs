@@ -19,6 +19,11 @@ public static class Prefabs
 		Host.AddResource("Pointer", () => Tile("Pointer", "Untagged", false).gameObject);
 		Host.AddResource("Line", () => Make("Line").With<Line>().gameObject.With<Image>().gameObject);
 		Host.AddResource("DialogMenu", DialogMenu);
+		Host.AddResource("BirdMessage", BirdMessage);
+		Host.AddResource("BallMessage", BallMessage);
+		Host.AddResource("Obstacle", Obstacle);
+		// The project's collision matrix: the board's tiles stay out of the mini-games.
+		Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Interactive"), 0);
 	}
 
 	static GameObject LevelButton(string look)
@@ -85,5 +90,65 @@ public static class Prefabs
 			Label(button.transform, null);
 		}
 		return g;
+	}
+
+	/// <summary>The mini-game window over the puzzle: its scrolling back, the player and a Jump button.</summary>
+	static GameObject MiniGame(string name, float y0, float y1, out GameObject window, out GameObject player)
+	{
+		var g = Make(name);
+		g.With<Image>();
+		window = Make(name.Replace("Message", "GameWindow"), g.transform, 0.05f, y0, 0.95f, y1);
+		Make(name.Replace("Message", "GameBack"), window.transform).With<Animator>().AddState("Scroll", 1, null);
+		player = Make(name.Replace("Message", ""), window.transform, 0.5f, 0.5f, 0.5f, 0.5f);
+		((RectTransform)player.transform).sizeDelta = new Vector2(60, 60);
+		player.With<Image>();
+		player.With<Rigidbody2D>();
+		player.With<UICircleCollider>();
+		var jump = Make("Jump", g.transform, 0.3f, 0.1f, 0.7f, 0.18f);
+		jump.With<Button>();
+		ButtonAnimator(jump);
+		Label(jump.transform, "Jump");
+		return g;
+	}
+
+	static GameObject BirdMessage()
+	{
+		var g = MiniGame("BirdMessage", 0.25f, 0.75f, out var window, out var bird);
+		Make("Ceiling", window.transform, 0, 1, 1, 1.05f).With<UIBoxCollider>();
+		Make("Ground", window.transform, 0, -0.05f, 1, 0).With<UIBoxCollider>();
+		bird.With<Animator>()
+			.AddState("Fly", 0.5f, a => a.GetBool("Fly"), new Hover())
+			.AddState("Fall", 0.5f, a => !a.GetBool("Fly"));
+		g.transform.FindChild("Jump").GetComponent<Button>().onClick.AddListener(bird.With<BirdControl>().Jump);
+		return g;
+	}
+
+	static GameObject BallMessage()
+	{
+		var g = MiniGame("BallMessage", 0.3f, 0.65f, out var window, out var ball);
+		Make("Floor", window.transform, 0, 0, 1, 0.1f).With<UIBoxCollider>();
+		var rect = (RectTransform)ball.transform;
+		rect.anchorMin = rect.anchorMax = new Vector2(0.5f, 0.1f);
+		g.transform.FindChild("Jump").GetComponent<Button>().onClick.AddListener(ball.With<BallControll>().Jump);
+		return g;
+	}
+
+	/// <summary>A column with a gap between Top and Bottom, entering at the window's right edge.</summary>
+	static GameObject Obstacle()
+	{
+		var g = Make("Obstacle", null, 0.85f, 0, 1, 1);
+		Make("Top", g.transform, 0, 0.7f, 1, 1).With<UIBoxCollider>();
+		Make("Bottom", g.transform, 0, 0, 1, 0.3f).With<UIBoxCollider>();
+		return g;
+	}
+
+	/// <summary>The Fly clip: the bird hovers where it is put, whatever gravity does.</summary>
+	class Hover : StateMachineBehaviour
+	{
+		public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+		{
+			animator.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+			((RectTransform)animator.transform).anchoredPosition = Vector2.zero;
+		}
 	}
 }

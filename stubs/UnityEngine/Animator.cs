@@ -105,16 +105,17 @@ namespace UnityEngine
 				Enter(states[0], 0);
 				return;
 			}
-			time += dt * speed;
-			foreach (var b in current.behaviours) b.OnStateUpdate(this, GetCurrentAnimatorStateInfo(0), 0);
 			foreach (var s in states.Where(s => s != current && s.when != null))
 			{
 				read.Clear();
 				if (!s.when(this)) continue;
 				triggers.ExceptWith(read);
 				Enter(s, 0);
-				break;
+				read.Clear();
+				return;
 			}
+			time += dt * speed;
+			foreach (var b in current.behaviours) b.OnStateUpdate(this, GetCurrentAnimatorStateInfo(0), 0);
 			read.Clear();
 		}
 	}

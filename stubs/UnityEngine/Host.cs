@@ -82,7 +82,14 @@ namespace UnityEngine
 			var starting = pendingStart.ToList();
 			pendingStart.Clear();
 			foreach (var c in starting) if (!c.IsDead) Send(c, "Start");
-			input?.Invoke();
+			try
+			{
+				input?.Invoke();
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("Exception: " + e);
+			}
 			foreach (var c in AllComponents()) if (c is MonoBehaviour m && m.enabled) Send(c, "FixedUpdate");
 			Physics2D.Step(FixedStep);
 			foreach (var a in AllComponents().OfType<Animator>()) if (a.enabled) a.Step(FixedStep);

@@ -91,11 +91,18 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		public static Vector2 gravity = new Vector2(0, -9.81f);
+		static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
 		internal static readonly Dictionary<Collider2D, HashSet<Collider2D>> contacts = new Dictionary<Collider2D, HashSet<Collider2D>>();
 
 		static List<Collider2D> Colliders()
 		{
 			return Host.objects.SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
+		}
+
+		/// <summary>The project's layer collision matrix: bodies pass through colliders of an ignored layer pair.</summary>
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			if (ignore) { ignored.Add((layer1, layer2)); ignored.Add((layer2, layer1)); }
 		}
 
 		/// <summary>Every collider the ray meets, nearest first; one holding the origin at 0.</summary>
@@ -124,7 +131,7 @@ namespace UnityEngine
 				foreach (var own in body.GetComponents<Collider2D>())
 				{
 					var touching = new HashSet<Collider2D>();
-					foreach (var other in colliders.Where(c => c.gameObject != body.gameObject))
+					foreach (var other in colliders.Where(c => c.gameObject != body.gameObject && !ignored.Contains((c.gameObject.layer, body.gameObject.layer))))
 					{
 						Vector2 c = own.center, p = other.Closest(c);
 						Vector2 reach = p - c;
