@@ -77,7 +77,10 @@ public static class Scenes
 			.AddState("Hidden", 1, a => a.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1)
 			.AddState("ShowSolid", 1.5f, a => a.GetBool("ShowSolid"), new VideoConrolBehaviour())
 			.AddState("ShowTransparent", 1.5f, a => a.GetBool("ShowTransparent"), new VideoConrolBehaviour());
-		Make("LevelNumberText", window.transform).With<Text>();
+		var number = Make("LevelNumberText", window.transform);
+		number.With<Text>();
+		number.With<Outline>();
+		number.With<ScaleOutline>();
 
 		var end = Overlay("EndMenu", canvas);
 		var chickens = Make("ChickenBoard", end.transform, 0.2f, 0.55f, 0.8f, 0.75f).With<Animator>();

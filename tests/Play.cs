@@ -12,6 +12,7 @@ public static class Play
 	{
 		DialogManager.isShowing = false;
 		Dialog.isShowing = false;
+		VideoController.animationsPlayed = 0;
 		Game.Start();
 		return Then(commands);
 	}
