@@ -115,7 +115,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>The object and all below it, parents first.</summary>
-		public static IEnumerable<GameObject> Tree(GameObject g)
+		internal static IEnumerable<GameObject> Tree(GameObject g)
 		{
 			yield return g;
 			foreach (var c in g.transform.children.ToList())

@@ -93,7 +93,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
 		internal override bool IsDead { get { return destroyed || (!ReferenceEquals(gameObject, null) && gameObject.destroyed); } }
 

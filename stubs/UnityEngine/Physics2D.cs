@@ -72,7 +72,6 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; internal set; }
-		public float distance { get; internal set; }
 	}
 
 	public class Collision2D
@@ -112,7 +111,7 @@ namespace UnityEngine
 			return Colliders().Select(c => new { c, t = c.Enter(origin, d) })
 				.Where(h => h.t.HasValue && h.t.Value <= distance)
 				.OrderBy(h => h.t.Value)
-				.Select(h => new RaycastHit2D { collider = h.c, distance = h.t.Value }).ToArray();
+				.Select(h => new RaycastHit2D { collider = h.c }).ToArray();
 		}
 
 		public static RaycastHit2D[] LinecastAll(Vector2 start, Vector2 end)
