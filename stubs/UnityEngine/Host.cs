@@ -47,7 +47,15 @@ namespace UnityEngine
 
 		public static void AddResource(string name, Func<Object> build) { resources[name] = build; }
 
-		internal static Object Load(string name) { return resources.TryGetValue(name, out var build) ? build() : null; }
+		/// <summary>A fresh object from the registered builder, not live and not part of any scene being built.</summary>
+		internal static Object Load(string name)
+		{
+			if (!resources.TryGetValue(name, out var build)) return null;
+			int before = fresh.Count;
+			Object made = build();
+			fresh.RemoveRange(before, fresh.Count - before);
+			return made;
+		}
 
 		/// <summary>Clears every object, save, timer and service for a new run; scenes and resources stay.</summary>
 		public static void Reset()
