@@ -68,7 +68,7 @@ public static class Game
 
 	static GameObject[] Matching(string path)
 	{
-		return Host.objects.Where(g => Host.PathOf(g) == path || Host.PathOf(g).EndsWith("/" + path)).ToArray();
+		return Host.objects.Where(g => Host.PathEndsWith(g, path)).ToArray();
 	}
 
 	/// <summary>Runs the onClick of the Button on (or below) the object whose path ends with PATH, if it answers; then a frame.</summary>

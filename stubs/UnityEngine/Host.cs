@@ -135,7 +135,7 @@ namespace UnityEngine
 			return g.transform.parent == null ? g.name : PathOf(g.transform.parent.gameObject) + "/" + g.name;
 		}
 
-		internal static bool PathEndsWith(GameObject g, string path)
+		public static bool PathEndsWith(GameObject g, string path)
 		{
 			return PathOf(g) == path || PathOf(g).EndsWith("/" + path);
 		}
