@@ -51,9 +51,47 @@ public static class Game
 		}
 	}
 
+	/// <summary>Enabled, interactable, and reached by a tap at its centre.</summary>
 	static bool Answers(Button b)
 	{
-		return b.enabled && Ancestors(b.gameObject).SelectMany(g => g.GetComponents<CanvasGroup>()).All(c => c.blocksRaycasts && c.interactable);
+		return b.enabled && Groups(b.gameObject).All(c => c.blocksRaycasts && c.interactable) && Reached(Centre(b.transform)) == b;
+	}
+
+	static System.Collections.Generic.IEnumerable<CanvasGroup> Groups(GameObject g)
+	{
+		return Ancestors(g).SelectMany(a => a.GetComponents<CanvasGroup>());
+	}
+
+	/// <summary>
+	/// Where Unity's UI sends a tap: the topmost graphic there that takes raycasts (drawn later is
+	/// on top; a CanvasGroup above it with blocksRaycasts off lets it through), then the nearest
+	/// Button at or above it.
+	/// </summary>
+	static Button Reached(Vector2 point)
+	{
+		if (point.x < 0 || point.y < 0 || point.x > Screen.width || point.y > Screen.height) return null;
+		var top = Host.objects.Where(g => g.transform.parent == null).SelectMany(g => g.GetComponentsInChildren<Transform>())
+			.LastOrDefault(t => TakesRaycasts(t.gameObject) && Contains(t, point));
+		return top == null ? null : Ancestors(top.gameObject).Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null);
+	}
+
+	static bool TakesRaycasts(GameObject g)
+	{
+		return (g.GetComponents<Image>().Any(i => i.enabled && i.raycastTarget) || g.GetComponents<Text>().Any(t => t.enabled))
+			&& Groups(g).All(c => c.blocksRaycasts);
+	}
+
+	static Vector2 Centre(Transform t)
+	{
+		var r = (RectTransform)t;
+		return (Vector2)r.position + new Vector2(r.rect.x + r.rect.width / 2, r.rect.y + r.rect.height / 2);
+	}
+
+	static bool Contains(Transform t, Vector2 point)
+	{
+		var r = (RectTransform)t;
+		Vector2 d = point - (Vector2)r.position;
+		return d.x >= r.rect.x && d.x <= r.rect.x + r.rect.width && d.y >= r.rect.y && d.y <= r.rect.y + r.rect.height;
 	}
 
 	static System.Collections.Generic.IEnumerable<GameObject> Ancestors(GameObject g)
@@ -63,7 +101,7 @@ public static class Game
 
 	static bool Visible(GameObject g)
 	{
-		return Ancestors(g).SelectMany(a => a.GetComponents<CanvasGroup>()).All(c => c.alpha > 0);
+		return Groups(g).All(c => c.alpha > 0);
 	}
 
 	static GameObject[] Matching(string path)
@@ -71,15 +109,18 @@ public static class Game
 		return Host.objects.Where(g => Host.PathEndsWith(g, path)).ToArray();
 	}
 
-	/// <summary>Runs the onClick of the Button on (or below) the object whose path ends with PATH, if it answers; then a frame.</summary>
+	/// <summary>
+	/// Taps the centre of the Button on (or below) the object whose path ends with PATH; the tap
+	/// runs the onClick of the button it reaches, if that answers; then a frame.
+	/// </summary>
 	public static string Click(string path)
 	{
 		var buttons = Matching(path).Select(g => g.GetComponentInChildren<Button>()).Where(b => b != null).ToArray();
 		if (buttons.Length == 0) return "no button " + path;
 		var button = buttons.FirstOrDefault(Answers);
-		if (button == null) return path + " does not answer";
-		Host.Frame(button.onClick.Invoke);
-		return "";
+		var reached = button ?? Reached(Centre(buttons[0].transform));
+		Host.Frame(reached != null && Answers(reached) ? reached.onClick.Invoke : (Action)null);
+		return button == null ? path + " does not answer" : "";
 	}
 
 	/// <summary>Drags the object's drag handlers by dx pixels over the given seconds.</summary>

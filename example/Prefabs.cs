@@ -10,14 +10,21 @@ public static class Prefabs
 		for (int result = -1; result <= 3; result++)
 		{
 			string look = result < 0 ? "locked" : result + " chickens";
-			Host.AddResource("LevelButton " + result, () => LevelButton(look));
+			bool unlocked = result >= 0;
+			Host.AddResource("LevelButton " + result, () => LevelButton(look, unlocked));
 		}
 		Host.AddResource("Wall", () => Tile("Wall", "Untagged").gameObject);
 		Host.AddResource("Switch ON", () => Switch(true));
 		Host.AddResource("Switch OFF", () => Switch(false));
 		Host.AddResource("GameButton", GameButton);
-		Host.AddResource("Pointer", () => Tile("Pointer", "Untagged", false).gameObject);
-		Host.AddResource("Line", () => Make("Line").With<Line>().gameObject.With<Image>().gameObject);
+		// The pointer and the guide lines are drawn over the tiles but let taps through.
+		Host.AddResource("Pointer", () =>
+		{
+			var pointer = Tile("Pointer", "Untagged", false);
+			pointer.raycastTarget = false;
+			return pointer.gameObject;
+		});
+		Host.AddResource("Line", () => Make("Line").With<Line>().gameObject.With<Image>(i => i.raycastTarget = false).gameObject);
 		Host.AddResource("DialogMenu", DialogMenu);
 		Host.AddResource("BirdMessage", BirdMessage);
 		Host.AddResource("BallMessage", BallMessage);
@@ -26,12 +33,13 @@ public static class Prefabs
 		Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Interactive"), 0);
 	}
 
-	static GameObject LevelButton(string look)
+	/// <summary>A locked button has no LevelButton click: it takes no taps.</summary>
+	static GameObject LevelButton(string look, bool unlocked)
 	{
 		var g = Make("LevelButton", null, 0.45f, 0.45f, 0.55f, 0.55f);
 		g.With<Image>(i => i.sprite = Sprite(look));
-		var click = g.With<LevelButton>();
-		g.With<Button>().onClick.AddListener(click.OnClick);
+		var button = g.With<Button>();
+		if (unlocked) button.onClick.AddListener(g.With<LevelButton>().OnClick);
 		Make("Text", g.transform).With<Text>();
 		return g;
 	}
@@ -68,20 +76,24 @@ public static class Prefabs
 		return g;
 	}
 
-	/// <summary>MessagePanel with Image, Message, and Accept and Back, each a LayoutElement over a button.</summary>
+	/// <summary>MessagePanel with Image, Message, and Accept and Back, each a LayoutElement over a button; rows stacked top down.</summary>
 	static GameObject DialogMenu()
 	{
 		var g = Make("DialogMenu");
 		g.With<Image>();
 		var panel = Make("MessagePanel", g.transform, 0.1f, 0.3f, 0.9f, 0.7f);
 		panel.With<VerticalLayoutGroup>();
-		var image = Make("Image", panel.transform);
+		var image = Make("Image", panel.transform, 0, 0.75f);
 		image.With<Image>();
 		image.With<LayoutElement>();
 		Label(panel.transform, null, "Message");
+		var message = (RectTransform)panel.transform.FindChild("Message");
+		message.anchorMin = new Vector2(0, 0.5f);
+		message.anchorMax = new Vector2(1, 0.75f);
 		foreach (string name in new[] { "Accept", "Back" })
 		{
-			var row = Make(name, panel.transform);
+			float y = name == "Accept" ? 0.27f : 0.03f;
+			var row = Make(name, panel.transform, 0, y, 1, y + 0.2f);
 			row.With<LayoutElement>();
 			var button = Make("Button", row.transform);
 			button.With<Button>();

@@ -37,9 +37,11 @@ public class MenuTests
 	[Fact]
 	public void LevelMenuListsLevelsByPageAndBackReturns()
 	{
-		string shown = Play.Fresh("wait 1", "click Levels", "show");
+		Play.Fresh();
+		PlayerPrefs.SetInt("LevelResult_2", 0);
+		string shown = Play.Then("wait 1", "click Levels", "show");
 		Assert.Contains("MainMenu hidden", shown);
-		Assert.Contains("LevelMenu page 1: 1(0 chickens) 2(locked)", shown);
+		Assert.Contains("LevelMenu page 1: 1(0 chickens) 2(locked) 3(0 chickens)", shown);
 		Assert.Equal("13", GameObject.Find("LevelHolder/13").GetComponentInChildren<UnityEngine.UI.Text>().text);
 		// 3 columns by 4 rows a page; level 13 starts page 2 one screen to the right of level 1.
 		Assert.Equal(Rect("LevelHolder/1").anchorMin + new Vector2(1, 0), Rect("LevelHolder/13").anchorMin);
@@ -47,6 +49,15 @@ public class MenuTests
 		Assert.Contains("MainMenu [New: New game] [Levels]", Play.Then("click Back", "show"));
 		Assert.Contains("Level #3 ", Play.Then("click Levels", "click 3", "wait 1", "show"));
 		Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel"));
+	}
+
+	[Fact]
+	public void LockedLevelTakesNoTapAndAnUnlockedOneOpens()
+	{
+		Play.Fresh("wait 1", "click Levels", "click 7", "wait 1");
+		Assert.NotNull(GameObject.Find("LevelHolder"));
+		Assert.Null(GameObject.Find("GameBoard"));
+		Assert.Contains("Level #1 ", Play.Then("click 1", "wait 1", "show"));
 	}
 
 	[Fact]
@@ -67,7 +78,7 @@ public class MenuTests
 	[Fact]
 	public void CompletedLevelShowsContinueAndResetClearsProgress()
 	{
-		Play.Fresh("wait 1", "click New", "wait 1", "click Switch 1", "wait 4", "click Pause", "click PauseMenu/Menu", "wait 1");
+		Play.Fresh("wait 1", "click New", "wait 1", "click Switch 1", "wait 4", "click Next", "wait 1", "click Pause", "click PauseMenu/Menu", "wait 1");
 		Assert.Contains("[New: Continue]", Play.Then("show"));
 		Assert.Equal(1, PlayerPrefs.GetInt("LevelsCompleted"));
 		Play.Then("click Reset");

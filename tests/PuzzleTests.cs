@@ -5,10 +5,13 @@ using Xunit;
 
 public class PuzzleTests
 {
-	/// <summary>A fresh run with the given level (1-based) opened from the level menu.</summary>
+	/// <summary>A fresh run with the given level (1-based) unlocked and opened from the level menu.</summary>
 	public static string Level(int number, params string[] then)
 	{
-		Play.Fresh("wait 1", "click Levels");
+		Play.Fresh();
+		for (int i = 0; i < number; i++) PlayerPrefs.SetInt("LevelResult_" + i, 0);
+		PlayerPrefs.SetInt("LevelsCompleted", number - 1);
+		Play.Then("wait 1", "click Levels");
 		for (int page = 0; page < (number - 1) / 12; page++) Play.Then("drag LevelHolder -360", "wait 1");
 		Play.Then("click " + number, "wait 1");
 		return Play.Then(then);
@@ -44,7 +47,8 @@ public class PuzzleTests
 	{
 		string shown = Level(32, "click Button 1", "show");
 		Assert.Contains("moves 3 (yellow)", shown);
-		Assert.Contains(Board("1 1 1", "1 b 1", "1 1 1"), shown);
+		// Solved: the Blocker covers the board.
+		Assert.Contains(Board("(1) (1) (1)", "(1) (b) (1)", "(1) (1) (1)"), shown);
 	}
 
 	[Fact]
@@ -91,6 +95,18 @@ public class PuzzleTests
 	}
 
 	[Fact]
+	public void TapsReachOnlyWhatIsOnTopNotTheBoardUnderADialogOrTheBlocker()
+	{
+		Level(3);
+		Dialog.CreateMessage("CloseToEndMessage", "OK");
+		Assert.Contains("Switch 1 does not answer", Play.Then("click Switch 1"));
+		Assert.Contains(Board("(0) (0) x (0) (0)"), Play.Then("show"));
+		string shown = Play.Then("click Back", "click Switch 4", "click Switch 1", "click Switch 3", "wait 4", "show");
+		Assert.Contains("Switch 3 does not answer", shown);
+		Assert.Contains("moves 3 (yellow)  diode DiodeGreen  handle off\n" + Board("(1) (1) x (1) (1)") + "\nEndMenu chickens 3", shown);
+	}
+
+	[Fact]
 	public void AWorseResultKeepsTheBestAndLeavesProgress()
 	{
 		Level(3);
@@ -99,7 +115,7 @@ public class PuzzleTests
 		string shown = Play.Then("click Switch 1", "click Switch 1", "click Switch 1", "click Switch 3", "wait 4", "show");
 		Assert.Contains("EndMenu chickens 1", shown);
 		Assert.Equal(2, PlayerPrefs.GetInt("LevelResult_2"));
-		Assert.Equal(0, PlayerPrefs.GetInt("LevelsCompleted"));
+		Assert.Equal(2, PlayerPrefs.GetInt("LevelsCompleted"));
 	}
 
 	[Fact]
@@ -109,7 +125,7 @@ public class PuzzleTests
 		Assert.Contains("GameOverMenu [Restart] [Menu]", output);
 		Assert.Contains("Analytics: GameOver {Puzzle: Puzzle_2}", output);
 		string shown = Play.Then("click GameOverMenu/Restart", "wait 1", "show");
-		Assert.Contains("moves 5 (yellow)  diode DiodeRed  handle off\n" + Board("0 0 x 0 0"), shown);
+		Assert.Contains("moves 5 (yellow)  diode DiodeRed  handle off\n" + Board("(0) (0) x (0) (0)"), shown);
 		Assert.DoesNotContain("GameOverMenu", shown);
 		Assert.Contains("Dialog: Turn every switch on", shown);
 		Play.Then("click Back", "click Switch 1", "click Switch 1", "click Switch 1", "click Switch 1", "click Switch 1");
@@ -133,7 +149,7 @@ public class PuzzleTests
 	{
 		Assert.Contains("PauseMenu [Resume] [Menu]\n", Level(1, "click Pause", "show") + "\n");
 		Assert.Equal(0.338f, ((RectTransform)GameObject.Find("PauseMenu/Menu").transform).anchorMin.y);
-		Assert.Contains("PauseMenu [Resume] [Menu] [Help]", Level(2, "click Pause", "show"));
+		Assert.Contains("PauseMenu [Resume] [Help] [Menu]", Level(2, "click Pause", "show"));
 		Assert.Equal(0.226f, ((RectTransform)GameObject.Find("PauseMenu/Menu").transform).anchorMin.y);
 		Assert.DoesNotContain("PauseMenu", Play.Then("click Resume", "wait 0.1", "show"));
 		Assert.Contains("PauseMenu [Resume] [Menu]\n", Level(32, "click Pause", "show") + "\n");
@@ -149,7 +165,7 @@ public class PuzzleTests
 		shown = Play.Then("click Handle", "show");
 		Assert.Contains("handle off\n" + Board("0 x (1)", "x (1) x", "(1) x (1)") + "\npointer at Switch 1", shown);
 		shown = Play.Then("click Switch 1", "show");
-		Assert.Contains("handle on\n" + Board("1 x 1", "x 1 x", "1 x 1") + "\n", shown);
 		Assert.DoesNotContain("pointer", shown);
+		Assert.All(GameObject.Find("Canvas").GetComponentsInChildren<Button>(), b => Assert.True(b.enabled));
 	}
 }

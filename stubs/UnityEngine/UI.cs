@@ -44,6 +44,7 @@ namespace UnityEngine.UI
 	{
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = new Color(1, 1, 1);
+		public bool raycastTarget { get; set; } = true;
 	}
 
 	public struct SpriteState
