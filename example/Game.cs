@@ -10,18 +10,21 @@ public static class Game
 {
 	static bool registered;
 
-	/// <summary>A fresh run: no saves, Intro loaded.</summary>
-	public static void Start()
+	/// <summary>The file in the folder the example is started from that keeps the saves between runs.</summary>
+	public const string SavesFile = "PlayerPrefs.txt";
+
+	/// <summary>A fresh run with Intro loaded: the saves kept in that file, or none in memory.</summary>
+	public static void Start(string savesFile = null)
 	{
 		if (!registered) Scenes.Register();
 		registered = true;
-		Host.Reset();
+		Host.Reset(savesFile);
 		Host.LoadScene("Intro");
 	}
 
 	public static void Main()
 	{
-		Start();
+		Start(SavesFile);
 		string line;
 		while (!Host.quit && (line = Console.ReadLine()) != null)
 		{
@@ -118,9 +121,10 @@ public static class Game
 		var buttons = Matching(path).Select(g => g.GetComponentInChildren<Button>()).Where(b => b != null).ToArray();
 		if (buttons.Length == 0) return "no button " + path;
 		var button = buttons.FirstOrDefault(Answers);
+		string said = button == null ? path + " does not answer" : "";
 		var reached = button ?? Reached(Centre(buttons[0].transform));
 		Host.Frame(reached != null && Answers(reached) ? reached.onClick.Invoke : (Action)null);
-		return button == null ? path + " does not answer" : "";
+		return said;
 	}
 
 	/// <summary>Drags the object's drag handlers by dx pixels over the given seconds.</summary>

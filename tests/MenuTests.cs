@@ -88,6 +88,26 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void SavesKeptInAFileCarryALevelSolvedInOneRunIntoTheNext()
+	{
+		string file = System.IO.Path.GetTempFileName();
+		try
+		{
+			Play.Fresh();
+			Game.Start(file);
+			Play.Then("wait 1", "click New", "wait 1", "click Switch 1", "wait 4");
+			Game.Start(file);
+			string shown = Play.Then("wait 1", "show");
+			Assert.Contains("[New: Continue]", shown);
+			Assert.Contains("1(3 chickens) 2(0 chickens) 3(locked)", shown);
+		}
+		finally
+		{
+			System.IO.File.Delete(file);
+		}
+	}
+
+	[Fact]
 	public void QuitAddsPlayTimeSendsTheEventAndQuits()
 	{
 		Play.Fresh("wait 1");

@@ -57,15 +57,18 @@ namespace UnityEngine
 			return made;
 		}
 
-		/// <summary>Clears every object, save, timer and service for a new run; scenes and resources stay.</summary>
-		public static void Reset()
+		/// <summary>
+		/// Clears every object, timer and service for a new run; scenes and resources stay. The saves
+		/// are read from savesFile and kept there, or start empty in memory without one.
+		/// </summary>
+		public static void Reset(string savesFile = null)
 		{
 			foreach (var g in live) g.destroyed = true;
 			live.Clear(); fresh.Clear(); kept.Clear(); pendingStart.Clear(); pendingDestroy.Clear(); routines.Clear();
 			pendingLevel = null;
 			frameCount = 0;
 			quit = false;
-			PlayerPrefs.DeleteAll();
+			PlayerPrefs.Open(savesFile);
 			Random.generator = new System.Random(1);
 			UnityEngine.Advertisements.Advertisement.Reset();
 			Physics2D.contacts.Clear();

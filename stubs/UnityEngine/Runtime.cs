@@ -1,6 +1,9 @@
 // Stand-in for the Unity engine, not the engine itself: time, screen, saves, log, application, resources, input, network, audio and plain assets.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -17,17 +20,36 @@ namespace UnityEngine
 		public static int height { get { return 1280; } }
 	}
 
-	/// <summary>Kept in memory for the run.</summary>
+	/// <summary>
+	/// Kept in the plain file the host names, a line a key (name, type, value), as a phone keeps
+	/// them between launches: read at the start, written on each change. Without a file, in memory.
+	/// </summary>
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+		static string file;
+
+		internal static void Open(string path)
+		{
+			file = path;
+			values.Clear();
+			if (path == null || !File.Exists(path)) return;
+			foreach (string[] f in File.ReadAllLines(path).Select(line => line.Split('\t')))
+				values[f[0]] = f[1] == "float" ? float.Parse(f[2], CultureInfo.InvariantCulture) : (object)int.Parse(f[2], CultureInfo.InvariantCulture);
+		}
+
+		static void Save()
+		{
+			if (file != null)
+				File.WriteAllLines(file, values.Select(v => v.Key + "\t" + (v.Value is float ? "float" : "int") + "\t" + Convert.ToString(v.Value, CultureInfo.InvariantCulture)));
+		}
 
 		public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0) { return values.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
-		public static void SetInt(string key, int value) { values[key] = value; }
-		public static void SetFloat(string key, float value) { values[key] = value; }
+		public static void SetInt(string key, int value) { values[key] = value; Save(); }
+		public static void SetFloat(string key, float value) { values[key] = value; Save(); }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteAll() { values.Clear(); }
+		public static void DeleteAll() { values.Clear(); Save(); }
 	}
 
 	public static class Debug
