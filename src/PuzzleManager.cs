@@ -245,7 +245,8 @@ public class PuzzleManager : MonoBehaviour
 	}
     
     /// <summary>
-    /// Re-enables every switch, button and the handle that PlaceSolutionPointer may have disabled.
+    /// Re-enables every switch and button that PlaceSolutionPointer may have disabled, and the
+    /// handle from HANDLE_APPEARS on.
     /// </summary>
     protected void HideSolution() {
         if (solutionPointer != null)
@@ -263,7 +264,7 @@ public class PuzzleManager : MonoBehaviour
             bt.GetComponent<Button>().enabled = true;
         }
         
-        GameObject.Find("Handle").GetComponent<Button>().enabled = true;
+        GameObject.Find("Handle").GetComponent<Button>().enabled = levelNum >= HANDLE_APPEARS;
     }
     
     protected void ShowLevelNumberOnScreen() {
@@ -289,8 +290,7 @@ public class PuzzleManager : MonoBehaviour
             ShowLevelNumberOnScreen();
         }
 		
-		// This re-enables the handle. The level check below must run after it so early levels get
-		// the handle disabled again.
+		// This re-enables the handle from HANDLE_APPEARS on; the level check below does the same.
 		HideSolution();
 
 		// Удаляем объекты предыдущего уровня

@@ -105,6 +105,8 @@ public class SlidingPanel : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
         isDragged = true;
         // Keeps the pointer's offset so the panel doesn't jump under the finger.
         xLocal = Input.mousePosition.x - transform.position.x;
+        // The speed is measured from where the panel is when the drag begins.
+        xPrevious = transform.position.x;
         
         pageOnStartDragging = currentPageNumber;
     }

@@ -30,6 +30,15 @@ public class DialogTests
 	}
 
 	[Fact]
+	public void HintsEndingBeforeTheHandleLevelLeaveTheHandleOff()
+	{
+		string shown = PuzzleTests.Level(10, "wait 2", "click Pause", "click Help", "click Accept", "wait 0.1", "click Switch 2", "click Switch 3", "show");
+		Assert.DoesNotContain("pointer", shown);
+		Assert.Contains("handle off", shown);
+		Assert.Contains("Handle does not answer", Play.Then("click Handle"));
+	}
+
+	[Fact]
 	public void HelpWithoutAdsReadyExplainsWithBack()
 	{
 		string shown = PuzzleTests.Level(4, "click Pause", "click Help", "click Accept", "show");

@@ -76,6 +76,13 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ASlowDragRightAfterAnotherLeavesThePage()
+	{
+		Play.Fresh("wait 1", "click Levels", "drag LevelHolder -360", "wait 1");
+		Assert.Contains("page 2:", Play.Then("drag LevelHolder -50 2", "wait 1", "show"));
+	}
+
+	[Fact]
 	public void CompletedLevelShowsContinueAndResetClearsProgress()
 	{
 		Play.Fresh("wait 1", "click New", "wait 1", "click Switch 1", "wait 4", "click Next", "wait 1", "click Pause", "click PauseMenu/Menu", "wait 1");
