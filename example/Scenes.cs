@@ -69,9 +69,9 @@ public static class Scenes
 		var sound = handle.With<AudioTumbler>();
 		pull.onClick.AddListener(() => sound.PlaySound("Handle"));
 		pull.onClick.AddListener(handle.GetComponent<HandleSwitch>().HandlePulled);
-		var pause = Make("Pause", canvas, 0.05f, 0.85f, 0.2f, 0.92f);
-		pause.With<Image>();
-		pause.With<Button>().onClick.AddListener(manager.ShowPauseMenu);
+		var pauseButton = Make("Pause", canvas, 0.05f, 0.85f, 0.2f, 0.92f);
+		pauseButton.With<Image>();
+		pauseButton.With<Button>().onClick.AddListener(manager.ShowPauseMenu);
 		Mute(canvas);
 
 		var window = Make("LevelWindow", canvas, 0.3f, 0.75f, 0.7f, 0.82f);
@@ -101,16 +101,16 @@ public static class Scenes
 		MenuButton("Restart", over.transform, manager.Restart, 0.4f);
 		MenuButton("Menu", over.transform, manager.Menu, 0.3f);
 
-		var menu = Overlay("PauseMenu", canvas);
-		MenuButton("Resume", menu.transform, manager.Resume, 0.5f);
+		var pause = Overlay("PauseMenu", canvas);
+		MenuButton("Resume", pause.transform, manager.Resume, 0.5f);
 		// Help lies under Menu, which moves down when Help is offered; Menu is anchored at a point
 		// across, as ShowPauseMenu anchors it, and has a width of its own.
-		MenuButton("Help", menu.transform, manager.AskForHelp, 0.338f).gameObject.With<CanvasGroup>(g =>
+		MenuButton("Help", pause.transform, manager.AskForHelp, 0.338f).gameObject.With<CanvasGroup>(g =>
 		{
 			g.alpha = 0;
 			g.interactable = false;
 		});
-		var rect = (RectTransform)MenuButton("Menu", menu.transform, manager.Menu, 0.338f).transform;
+		var rect = (RectTransform)MenuButton("Menu", pause.transform, manager.Menu, 0.338f).transform;
 		rect.anchorMin = new Vector2(0.5f, 0.338f);
 		rect.anchorMax = new Vector2(0.5f, 0.438f);
 		rect.sizeDelta = new Vector2(288, 0);
