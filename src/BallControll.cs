@@ -95,7 +95,7 @@ public class BallControll : MonoBehaviour {
 		Vector2 newVelocity = body.velocity;
 		// Adds the scroll speed to the ball so it drifts with the stopped scene instead of
 		// freezing.
-		newVelocity.x += speedK * Screen.width * Time.deltaTime;
+		newVelocity.x += speedK * Screen.width;
 		body.velocity = newVelocity;
 		yield return new WaitForSeconds (2.0f);
 		foreach (GameObject g in obstacles) {
@@ -106,7 +106,7 @@ public class BallControll : MonoBehaviour {
 		// PLAY_TIME is measured from Start, so retries share one clock.
 		if (Time.time - startTime < PLAY_TIME) {
 			GetComponent<RectTransform>().anchoredPosition = new Vector2 (0, startHeight);
-			GetComponent<RectTransform>().rotation = new Quaternion (0, 0, 0, 0);
+			GetComponent<RectTransform>().rotation = Quaternion.identity;
 			body.angularVelocity = 0;
 			body.velocity = new Vector2 (0, 0);
 			

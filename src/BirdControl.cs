@@ -98,7 +98,7 @@ public class BirdControl : MonoBehaviour {
 		GameObject.Find ("BirdGameBack").GetComponent<Animator> ().speed = 0f;
 		
 		Vector2 newVelocity = body.velocity;
-		newVelocity.x += speedK * Screen.width * Time.deltaTime;
+		newVelocity.x += speedK * Screen.width;
 		body.velocity = newVelocity;
 		yield return new WaitForSeconds (2.0f);
 		foreach (GameObject g in obstacles) {
@@ -109,7 +109,7 @@ public class BirdControl : MonoBehaviour {
 		// On retry the bird hovers again and waits for a Jump, since gameStarted stays false.
 		if (Time.time - startTime < PLAY_TIME) {
 			GetComponent<RectTransform>().anchoredPosition = new Vector2 (0, 0);
-			GetComponent<RectTransform>().rotation = new Quaternion (0, 0, 0, 0);
+			GetComponent<RectTransform>().rotation = Quaternion.identity;
 			GetComponent<Animator> ().SetBool ("Fly", true);
 			GameObject.Find ("BirdGameBack").GetComponent<Animator> ().speed = 1f;
 			gameOver = false;

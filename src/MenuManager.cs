@@ -116,7 +116,7 @@ public class MenuManager : MonoBehaviour {
 		GameObject levelHolder = GameObject.Find("LevelHolder");
 		// Cell height as a fraction of the holder; dx converts that same pixel size into a width
 		// fraction so cells stay square.
-		float dy = 1.0f / LEVELS_IN_ROW;
+		float dy = 1.0f / LEVELS_IN_COLUMN;
 		float size = dy * levelHolder.GetComponent<RectTransform> ().rect.height;
 		float dx = size / levelHolder.GetComponent<RectTransform>().rect.width;
 

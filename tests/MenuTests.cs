@@ -45,7 +45,9 @@ public class MenuTests
 		Assert.Equal("13", GameObject.Find("LevelHolder/13").GetComponentInChildren<UnityEngine.UI.Text>().text);
 		// 3 columns by 4 rows a page; level 13 starts page 2 one screen to the right of level 1.
 		Assert.Equal(Rect("LevelHolder/1").anchorMin + new Vector2(1, 0), Rect("LevelHolder/13").anchorMin);
-		Assert.Equal(Rect("LevelHolder/1").anchorMin + new Vector2(0, -1f / 3), Rect("LevelHolder/4").anchorMin);
+		Assert.Equal(Rect("LevelHolder/1").anchorMin + new Vector2(0, -1f / 4), Rect("LevelHolder/4").anchorMin);
+		// The four rows of a page lie within the holder.
+		Assert.True(Rect("LevelHolder/1").anchorMax.y <= 1 && Rect("LevelHolder/10").anchorMin.y >= 0);
 		Assert.Contains("MainMenu [New: New game] [Levels]", Play.Then("click Back", "show"));
 		Assert.Contains("Level #3 ", Play.Then("click Levels", "click 3", "wait 1", "show"));
 		Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel"));
