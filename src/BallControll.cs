@@ -70,7 +70,7 @@ public class BallControll : MonoBehaviour {
 			for (int i = obstacles.Length - 1; i > 0; i--) {
 				obstacles[i] = obstacles[i - 1];
 			}
-			obstacles [0] = (GameObject)Instantiate (Resources.Load ("Obstacle")) as GameObject;
+			obstacles [0] = Instantiate (Resources.Load ("Obstacle")) as GameObject;
 			obstacles [0].transform.SetParent (GameObject.Find ("BallGameWindow").transform, false);
 			obstacles [0].transform.SetAsLastSibling();
 

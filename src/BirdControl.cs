@@ -59,7 +59,7 @@ public class BirdControl : MonoBehaviour {
 				obstacles[i] = obstacles[i - 1];
 			}
 
-			obstacles [0] = (GameObject)Instantiate (Resources.Load ("Obstacle")) as GameObject;
+			obstacles [0] = Instantiate (Resources.Load ("Obstacle")) as GameObject;
 			obstacles [0].transform.SetParent (GameObject.Find ("BirdGameWindow").transform, false);
 			obstacles [0].transform.SetAsLastSibling();
 		

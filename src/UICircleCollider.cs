@@ -17,7 +17,7 @@ public class UICircleCollider : MonoBehaviour {
 	public bool isGrounded() {
 		// Casts just past the bottom of the circle; only a hit on an object named "Floor" counts
 		// as grounded.
-		RaycastHit2D[] raycasts = Physics2D.LinecastAll ((Vector2)transform.position, new Vector2 (transform.position.x, transform.position.y - collider.radius - 0.1f));
+		RaycastHit2D[] raycasts = Physics2D.LinecastAll (transform.position, new Vector2 (transform.position.x, transform.position.y - collider.radius - 0.1f));
 		foreach (RaycastHit2D rch in raycasts) {
 			if (rch.collider.name == "Floor") {
 				return true;
