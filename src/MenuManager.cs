@@ -78,11 +78,10 @@ public class MenuManager : MonoBehaviour {
 		int gameTime = PlayerPrefs.GetInt ("TimeInGame", 0);
 		gameTime += (int)Time.time;
 		PlayerPrefs.SetInt ("TimeInGame", gameTime);
-		string ev = "Quit";
 		Dictionary<string, object> data = new Dictionary<string, object>();
 		data.Add ("Time_In_Game", gameTime);
 		data.Add ("Progress", "Puzzle_" + PlayerPrefs.GetInt ("LevelsCompleted", 0));
-		Analytics.CustomEvent (ev, data);
+		Analytics.CustomEvent ("Quit", data);
 
 		Application.Quit ();
 	}

@@ -458,8 +458,7 @@ public class PuzzleManager : MonoBehaviour
         // 2 and 4 map to -0.5, 0 and 0.5. Row 0 is the top row.
         float x_uloc = (col - (maxCols - 1) / 2.0f) * DELTA_X;
         float y_uloc = ((maxRows - 1) / 2.0f - row) * DELTA_Y;
-		Vector2 GBCoordinates = new Vector2(x_uloc, y_uloc);
-		return GBCoordinates;
+		return new Vector2(x_uloc, y_uloc);
 	}
 	
 	/// <summary>
