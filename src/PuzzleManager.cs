@@ -781,12 +781,12 @@ public class PuzzleManager : MonoBehaviour
         // Если идет обучение, то показываем только 3 кнопки
         if (!helpMode && levelNum < l.Length - 1) {
 
-            RectTransform tmpTransform = new RectTransform();
+            RectTransform menuTransform = new RectTransform();
             foreach (Transform tr in GameObject.Find("PauseMenu").transform)
             {
                 if (tr.name.Equals("Menu"))
                 {
-                    tmpTransform = tr.GetComponentInChildren<RectTransform>();
+                    menuTransform = tr.GetComponentInChildren<RectTransform>();
                 }
                 if (tr.name.Equals("Help"))
                 {
@@ -795,16 +795,16 @@ public class PuzzleManager : MonoBehaviour
                 }
             }
 
-            tmpTransform.anchorMin = new Vector2(0.5f, 0.226f);
-            tmpTransform.anchorMax = new Vector2(0.5f, 0.326f);
+            menuTransform.anchorMin = new Vector2(0.5f, 0.226f);
+            menuTransform.anchorMax = new Vector2(0.5f, 0.326f);
         } else {
 
-            RectTransform tmpTransform = new RectTransform();
+            RectTransform menuTransform = new RectTransform();
             foreach (Transform tr in GameObject.Find("PauseMenu").transform)
             {
                 if (tr.name.Equals("Menu"))
                 {
-                    tmpTransform = tr.GetComponentInChildren<RectTransform>();
+                    menuTransform = tr.GetComponentInChildren<RectTransform>();
                 }
                 if (tr.name.Equals("Help"))
                 {
@@ -813,8 +813,8 @@ public class PuzzleManager : MonoBehaviour
                 }
             }
 
-            tmpTransform.anchorMin = new Vector2(0.5f, 0.338f);
-            tmpTransform.anchorMax = new Vector2(0.5f, 0.438f);
+            menuTransform.anchorMin = new Vector2(0.5f, 0.338f);
+            menuTransform.anchorMax = new Vector2(0.5f, 0.438f);
         }
 
         GameObject.Find("PauseMenu").GetComponent<CanvasGroup>().alpha = 1.0f;
